@@ -80,8 +80,15 @@ namespace UnityEngine
 		{
 			if (!script || !script.gameObject.activeInHierarchy) return;
 			var m = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-			try { m?.Invoke(script, args.Length == 0 ? null : args); }
-			catch (TargetInvocationException e) { Debug.Log(e.InnerException.GetType().Name + " in " + script.GetType().Name + "." + method + ": " + e.InnerException.Message); }
+			if (m != null) Invoke(script, m, args.Length == 0 ? null : args);
+		}
+
+		/// <summary>As Unity does, a script's exception is logged and the frame goes on.</summary>
+		internal static object Invoke(MonoBehaviour script, MethodInfo method, object[] args)
+		{
+			try { return method.Invoke(script, args); }
+			catch (TargetInvocationException e) { Debug.Log(e.InnerException.GetType().Name + " in " + script.GetType().Name + "." + method.Name + ": " + e.InnerException.Message); }
+			return null;
 		}
 
 		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine) => Resume((owner, routine, 0, 0));

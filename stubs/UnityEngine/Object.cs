@@ -84,7 +84,7 @@ namespace UnityEngine
 				var method = script.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 				if (method == null) continue;
 				received = true;
-				if (method.Invoke(script, method.GetParameters().Length == 0 ? null : new[] { value }) is IEnumerator routine)
+				if (Host.Invoke(script, method, method.GetParameters().Length == 0 ? null : new[] { value }) is IEnumerator routine)
 					script.StartCoroutine(routine);
 			}
 			if (!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
