@@ -138,7 +138,6 @@ public class CheckIfBikeCollided : MonoBehaviour
 					BikeContol.GetInstance().showResurrectGUI = true;
 				else {
 					SetshowshowInstantGUI(true);
-					Global.SaveScore();
 					GameObject.Find("ShowAdMob").SendMessage("ShowInterstitial");
 					if (ShowAdObject != null)
 						ShowAdObject.SendMessage("showCustomInterstitial");
@@ -305,7 +304,7 @@ public class CheckIfBikeCollided : MonoBehaviour
 
 	public void SetshowshowInstantGUI(object val)
 	{
-		// Showing the end screen also saves the score, so callers that save first save twice.
+		// Showing the end screen also saves the score.
 		if ((bool)val)
 			Global.SaveScore();
 

@@ -243,8 +243,8 @@ public class SelectBike : MonoBehaviour
 			LockIconScript.style.main.enabled = true;
 			UnlockButtonScript.style.main.enabled = true;
 		}
-		// The label shows bike number × 10000, half of what unlockBike charges.
-		UnlockButtonScript.text = "BUY " + (currentBike * 10000);
+		// The label shows the price unlockBike charges.
+		UnlockButtonScript.text = "BUY " + (currentBike * 20000);
 
 	}
 }

@@ -44,7 +44,8 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool kept, activeSelf = true;
+		internal bool kept;
+		public bool activeSelf { get; private set; } = true;
 		public string tag = "Untagged";
 
 		public GameObject(string name)
