@@ -66,11 +66,11 @@ public abstract class GameTest : IDisposable
 		return left;
 	}
 
-	/// <summary>Ends the run on a vehicle, with the given money.</summary>
-	protected static string Crash(int money)
+	/// <summary>Runs the bike into a vehicle, with the given money.</summary>
+	protected static string Crash(int money, string vehicle = "Vehicle1")
 	{
 		Rider.money = money;
-		OntoBike("Vehicle1");
+		OntoBike(vehicle);
 		return Output("wait 1");
 	}
 }

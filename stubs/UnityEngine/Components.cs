@@ -13,7 +13,7 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public float drag;
 		public bool isKinematic;
-		public void AddForce(Vector3 force, ForceMode mode) => velocity = velocity + force * (0.02f * Time.timeScale);
+		public void AddForce(Vector3 force, ForceMode mode) => velocity = velocity + force * Host.Step;
 		public void MovePosition(Vector3 position) => transform.position = position;
 	}
 

@@ -22,6 +22,9 @@ namespace UnityEngine
 		public static string PrefsFile => Environment.GetEnvironmentVariable("PLAYERPREFS") is string f && f != "" ? f : "playerprefs.txt";
 		public static IEnumerable<GameObject> Objects => objects.ToList();
 
+		/// <summary>One fixed step of 0.02 s game time a frame, scaled by Time.timeScale.</summary>
+		internal static float Step => 0.02f * Time.timeScale;
+
 		public static void AddScene(string name, Action build) => scenes[name] = build;
 
 		/// <summary>Takes an object and its children out of the scene, to serve as a prefab for Instantiate.</summary>
@@ -110,12 +113,11 @@ namespace UnityEngine
 				script.started = true;
 				Call(script, "Start");
 			}
-			float step = 0.02f * Time.timeScale;
-			Time.time += step;
+			Time.time += Step;
 			if (Time.timeScale != 0)
 			{
 				foreach (var script in AllScripts()) Call(script, "FixedUpdate");
-				Physics(step);
+				Physics(Step);
 			}
 			foreach (var script in AllScripts()) Call(script, "Update");
 			foreach (var r in routines.ToList())
