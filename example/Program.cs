@@ -47,7 +47,9 @@ public static class Program
 				Frames(int.Parse(words[1]));
 				break;
 			case "send":
-				GameObject.Find(words[1])?.SendMessage(words[2], words.Length > 3 ? Argument(words[3]) : null);
+				var target = GameObject.Find(words[1]);
+				if (target) target.SendMessage(words[2], words.Length > 3 ? Argument(words[3]) : null);
+				else Console.WriteLine("no active object named " + words[1]);
 				break;
 			case "load":
 				Host.Load(words[1]);

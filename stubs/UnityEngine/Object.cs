@@ -65,8 +65,8 @@ namespace UnityEngine
 			var c = (T)Activator.CreateInstance(typeof(T));
 			c.gameObject = this;
 			foreach (var f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-				if (f.GetValue(c) == null && f.FieldType == typeof(string)) f.SetValue(c, "");
-				else if (f.GetValue(c) == null && f.FieldType == typeof(GUIStyle)) f.SetValue(c, new GUIStyle());
+				if (f.GetValue(c) == null)
+					f.SetValue(c, f.FieldType == typeof(string) ? "" : f.FieldType == typeof(GUIStyle) ? new GUIStyle() : null);
 			components.Add(c);
 			return c;
 		}
