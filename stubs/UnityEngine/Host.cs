@@ -55,24 +55,26 @@ namespace UnityEngine
 		{
 			pendingScene = null;
 			foreach (var g in objects.ToList())
-			{
-				var root = g.transform;
-				while (root.parent != null) root = root.parent;
-				if (!root.gameObject.kept) Object.Destroy(g);
-			}
+				if (!Root(g).gameObject.kept) Object.Destroy(g);
 			scenes[name]();
 			foreach (var g in objects.ToList()) Awaken(g);
 		}
 
 		internal static void Awaken(GameObject g)
 		{
-			foreach (var script in Scripts(g).Where(s => !s.awoken))
-			{
-				script.awoken = true;
-				Call(script, "Awake");
-			}
+			foreach (var script in Scripts(g)) Wake(script);
 			foreach (Transform child in g.transform) Awaken(child.gameObject);
 		}
+
+		static void Wake(MonoBehaviour script)
+		{
+			if (script.awoken) return;
+			script.awoken = true;
+			Call(script, "Awake");
+		}
+
+		internal static MethodInfo Method(MonoBehaviour script, string name) =>
+			script.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 
 		static IEnumerable<MonoBehaviour> Scripts(GameObject g) =>
 			g && g.activeInHierarchy ? g.components.OfType<MonoBehaviour>().ToList() : Enumerable.Empty<MonoBehaviour>();
@@ -82,7 +84,7 @@ namespace UnityEngine
 		internal static void Call(MonoBehaviour script, string method, params object[] args)
 		{
 			if (!script || !script.gameObject.activeInHierarchy) return;
-			var m = script.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+			var m = Method(script, method);
 			if (m != null) Invoke(script, m, args.Length == 0 ? null : args);
 		}
 
@@ -109,7 +111,7 @@ namespace UnityEngine
 			Input.NextFrame();
 			foreach (var script in AllScripts().Where(s => !s.started))
 			{
-				if (!script.awoken) { script.awoken = true; Call(script, "Awake"); }
+				Wake(script);
 				script.started = true;
 				Call(script, "Start");
 			}
@@ -151,9 +153,11 @@ namespace UnityEngine
 			foreach (var pair in before.Where(p => !now.Contains(p) && p.Item1 && p.Item2)) Send("OnTriggerExit", pair);
 		}
 
-		static Transform Root(Component c)
+		static Transform Root(Component c) => Root(c.gameObject);
+
+		static Transform Root(GameObject g)
 		{
-			var t = c.transform;
+			var t = g.transform;
 			while (t.parent != null) t = t.parent;
 			return t;
 		}

@@ -82,7 +82,7 @@ namespace UnityEngine
 			bool received = false;
 			foreach (var script in components.OfType<MonoBehaviour>().ToList())
 			{
-				var method = script.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+				var method = Host.Method(script, methodName);
 				if (method == null) continue;
 				received = true;
 				if (Host.Invoke(script, method, method.GetParameters().Length == 0 ? null : new[] { value }) is IEnumerator routine)
