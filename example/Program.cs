@@ -79,7 +79,7 @@ public static class Program
 	static object Argument(string word) =>
 		int.TryParse(word, out var i) ? i : float.TryParse(word, out var f) ? f : bool.TryParse(word, out var b) ? b : word;
 
-	/// <summary>What the screen shows: the GUI elements, the images' fills, what OnGUI drew, the rider and the world.</summary>
+	/// <summary>What the screen shows: the GUI elements, the images' fills, what OnGUI drew, the rider, the traffic, pickups and road on the rider's lane scale.</summary>
 	static List<string> Screen()
 	{
 		var lines = new List<string>();
@@ -104,8 +104,14 @@ public static class Program
 			lines.Add($"police: {rider.bike.transform.position.z - PoliceMovement.GetInstance().transform.position.z:0.#} behind; shield {(Global.isShieldOn ? "on" : "off")}, " +
 				$"effects {(GameObject.Find("ShieldEffect1").GetComponent<Renderer>().enabled ? "shown" : "hidden")}");
 			lines.Add("rain: " + GameObject.Find("Rain").GetComponent<ParticleEmitter>().particleCount + " particles, " + objects.Count(g => g.name == "Splash") + " splashes");
-			lines.Add("traffic z: " + string.Join(" ", objects.Where(g => g.GetComponent<TrafficMovement>()).Select(g => g.transform.position.z.ToString("0"))));
-			lines.Add("road z: " + string.Join(" ", objects.Where(g => g.tag == "ROAD").Select(g => g.transform.position.z + (g.transform.FindChild("divider").localPosition.y > 0 ? " divided" : ""))));
+			var roads = objects.Where(g => g.tag == "ROAD").ToList();
+			string At(GameObject g) => $"x {g.transform.position.x - rider.transform.position.x:0.#} z {g.transform.position.z:0.#}";
+			bool OnRoad(GameObject g) => roads.Any(r => Math.Abs(g.transform.position.x - r.transform.position.x) <= r.transform.localScale.x / 2);
+			lines.Add("traffic: " + string.Join(" | ", objects.Where(g => g.GetComponent<TrafficMovement>()).Select(At)));
+			lines.Add("pickups: " + string.Join(" | ", new[] { "Fuel", "Boost", "Shield" }.Select(name => name.ToLower() + " " + At(GameObject.Find(name)))) +
+				"; coins " + string.Join(" | ", objects.Where(g => g.tag == "MONEY" && OnRoad(g)).Select(At)));
+			lines.Add("road: " + string.Join(" | ", roads.Select(g => (road: g, divider: g.transform.FindChild("divider"))).Select(r =>
+				$"z {r.road.transform.position.z:0.#}" + (r.divider.localPosition.y > 0 ? ", divider " + At(r.divider.gameObject) : ""))));
 		}
 		return lines;
 	}

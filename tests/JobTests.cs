@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using CustomGoogleplay;
 using UnityEngine;
 using UnityEngine.UI;
@@ -111,6 +112,16 @@ public class JobTests : GameTest
 		Rider.fuelPoints = 3;
 		Assert.Contains("plays Decelerate", Output("keys up 2"));
 		Assert.Equal("Out of fuel!", Rider.GameOverMessage);
+	}
+
+	[Fact]
+	public void SteeringToTheLaneThatShowGivesPicksUpTheFuel()
+	{
+		Race();
+		Run("keys up 60");
+		float lane = float.Parse(Regex.Match(Output("show"), @"fuel x (-?[\d.]+) z").Groups[1].Value);
+		Run($"keys up,left {(int)(-lane / 0.7f)}");
+		Assert.Contains("label ReFueled", Output("keys up 150"));
 	}
 
 	[Fact]
