@@ -110,8 +110,8 @@ public static class Program
 			lines.Add("traffic: " + string.Join(" | ", objects.Where(g => g.GetComponent<TrafficMovement>()).Select(At)));
 			lines.Add("pickups: " + string.Join(" | ", new[] { "Fuel", "Boost", "Shield" }.Select(name => name.ToLower() + " " + At(GameObject.Find(name)))) +
 				"; coins " + string.Join(" | ", objects.Where(g => g.tag == "MONEY" && OnRoad(g)).Select(At)));
-			lines.Add("road: " + string.Join(" | ", roads.Select(g => (road: g, divider: g.transform.FindChild("divider"))).Select(r =>
-				$"z {r.road.transform.position.z:0.#}" + (r.divider.localPosition.y > 0 ? ", divider " + At(r.divider.gameObject) : ""))));
+			lines.Add("road: " + string.Join(" | ", roads.Select(g => g.transform.FindChild("divider")).Select(d =>
+				$"z {d.parent.position.z:0.#}" + (d.localPosition.y > 0 ? ", divider " + At(d.gameObject) : ""))));
 		}
 		return lines;
 	}
