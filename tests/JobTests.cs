@@ -26,6 +26,9 @@ public class JobTests : GameTest
 		Run("wait 7");
 		Assert.NotNull(GameObject.Find("GamerSetup"));
 		Assert.Equal(new[] { 1, 150, 3, 100 }, new[] { "currentBike", "SpeedLimit", "Mileage", "MaxSpeed" }.Select(PlayerPrefs.GetInt));
+		PlayerPrefs.SetInt("BikeNumber3", 1);
+		Run("load Menu", "send SelectBike nextVehicle", "send SelectBike nextVehicle", "send SelectBike SaveBikeSelected", "wait 102");
+		Assert.Equal(1.8f, Rider.fuelBurn);
 	}
 
 	[Fact]
@@ -95,7 +98,7 @@ public class JobTests : GameTest
 	public void FuelBurnsShowsLowAndRefuels()
 	{
 		Race();
-		int fuel = Rider.fuelPoints;
+		float fuel = Rider.fuelPoints;
 		Run("wait 10");
 		Assert.Equal(fuel - 30, Rider.fuelPoints);
 		Assert.Equal(Rider.fuelPoints * 0.0001f, Get<Image>("FuelGauge").fillAmount, 4);

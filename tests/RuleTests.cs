@@ -188,8 +188,10 @@ public class RuleTests : GameTest
 		Assert.Contains("plays Accelerate", Output("touch began 1"));
 		Run("touch stationary 10");
 		Assert.Equal(55, BikeContol.speed);
+		Run("touch moved 10");
+		Assert.Equal(105, BikeContol.speed);
 		Assert.Contains("plays Decelerate", Output("touch ended 1"));
-		Assert.Equal(50, BikeContol.speed);
+		Assert.Equal(95, BikeContol.speed);
 	}
 
 	[Fact]

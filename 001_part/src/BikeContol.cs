@@ -12,8 +12,8 @@ public class BikeContol : MonoBehaviour{
 	public Transform bikeChild;
 	public Transform Camera;
 	public bool isGameOver;
-	public int fuelPoints;
-	public int fuelBurn;
+	public float fuelPoints;
+	public float fuelBurn;
 	public int money;
 	public int distance;
 	public ParticleSystem boosterEffect,boosterEffect2;
@@ -23,6 +23,7 @@ public class BikeContol : MonoBehaviour{
 	public Texture2D BoostTexture,BoostEmptyTexture;
 	public int BoostFuel;
 	float prevPositionOfBike;
+	bool tyreSqueaking;
 	public static BikeContol playerInstance;
 	public GameObject ResurrectGUI;
 	public bool showResurrectGUI;
@@ -91,7 +92,7 @@ public class BikeContol : MonoBehaviour{
 		// At 10000 points and a Mileage of 5, fuel lasts 2000 fixed steps, about 40 seconds at the
 		// default 0.02 s step.
 		fuelPoints = 10000;
-		fuelBurn = PlayerPrefs.GetInt("Mileage");
+		fuelBurn = PlayerPrefs.GetFloat("Mileage");
 		money = 0;
  
 		if (bike.transform.localPosition.z > 4)
@@ -287,8 +288,12 @@ public class BikeContol : MonoBehaviour{
 		rotationAngle+=1;
 		
 		if(rotationAngle > 14 || rotationAngle < -14)
-			if (speed > 20)	
+		{
+			if (speed > 20 && !tyreSqueaking)
 			AudioPlayer.GetInstance().TyreSqueakSound();
+			tyreSqueaking = speed > 20;
+		}
+		else if (rotationAngle == 0) tyreSqueaking = false;
 		if(fuelPoints > 0){
 			if(Input.GetKeyDown(KeyCode.UpArrow) && fuelPoints>0)
 			 	AudioPlayer.GetInstance().AccelerateSound(); 
@@ -359,7 +364,7 @@ public class BikeContol : MonoBehaviour{
 	}
  
 	/// <summary>
-	/// The first touch Began or Stationary returns true; touches after it are not checked.
+	/// The first touch Began, Moved or Stationary returns true; touches after it are not checked.
 	/// </summary>
 	public virtual bool ControlsForAndroid(){
 		//Touch
@@ -369,7 +374,7 @@ public class BikeContol : MonoBehaviour{
 				AudioPlayer.GetInstance().AccelerateSound(); 
 			return true;
 			} 
-			if (ua.phase == TouchPhase.Stationary)
+			if (ua.phase == TouchPhase.Stationary || ua.phase == TouchPhase.Moved)
 			{
 		 		return true;
 		 	}

@@ -177,31 +177,31 @@ public class SelectBike : MonoBehaviour
 			if (currentBike == 1)
 			{
 				PlayerPrefs.SetInt("SpeedLimit", GlobalBikeInfo.bike1Speed);
-				PlayerPrefs.SetInt("Mileage", (int) GlobalBikeInfo.bike1Mileage);
+				PlayerPrefs.SetFloat("Mileage", GlobalBikeInfo.bike1Mileage);
 				PlayerPrefs.SetInt("MaxSpeed", 100);
 			}
 			else if (currentBike == 2)
 			{
 				PlayerPrefs.SetInt("SpeedLimit", GlobalBikeInfo.bike2Speed);
-				PlayerPrefs.SetInt("Mileage", (int) GlobalBikeInfo.bike2Mileage);
+				PlayerPrefs.SetFloat("Mileage", GlobalBikeInfo.bike2Mileage);
 				PlayerPrefs.SetInt("MaxSpeed", 150);
 			}
 			else if (currentBike == 3)
 			{
 				PlayerPrefs.SetInt("SpeedLimit", GlobalBikeInfo.bike3Speed);
-				PlayerPrefs.SetInt("Mileage", (int) GlobalBikeInfo.bike3Mileage);
+				PlayerPrefs.SetFloat("Mileage", GlobalBikeInfo.bike3Mileage);
 				PlayerPrefs.SetInt("MaxSpeed", 260);
 			}
 			else if (currentBike == 4)
 			{
 				PlayerPrefs.SetInt("SpeedLimit", GlobalBikeInfo.bike4Speed);
-				PlayerPrefs.SetInt("Mileage", (int) GlobalBikeInfo.bike4Mileage);
+				PlayerPrefs.SetFloat("Mileage", GlobalBikeInfo.bike4Mileage);
 				PlayerPrefs.SetInt("MaxSpeed", 320);
 			}
 			else if (currentBike == 5)
 			{
 				PlayerPrefs.SetInt("SpeedLimit", GlobalBikeInfo.bike5Speed);
-				PlayerPrefs.SetInt("Mileage", (int) GlobalBikeInfo.bike5Mileage);
+				PlayerPrefs.SetFloat("Mileage", GlobalBikeInfo.bike5Mileage);
 				PlayerPrefs.SetInt("MaxSpeed", 400);
 			}
 		}

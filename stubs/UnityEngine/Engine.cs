@@ -2,6 +2,7 @@
 // Resources, LayerMask, PlayerPrefs, Input, WaitForSeconds, the scene manager and immediate-mode GUI.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -53,21 +54,27 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static string loaded;
-		static Dictionary<string, int> values;
+		static Dictionary<string, string> values;
 
-		static Dictionary<string, int> Values()
+		static Dictionary<string, string> Values()
 		{
 			if (loaded != Host.PrefsFile)
 			{
 				loaded = Host.PrefsFile;
-				values = File.Exists(loaded) ? File.ReadAllLines(loaded).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
+				values = File.Exists(loaded) ? File.ReadAllLines(loaded).Select(l => l.Split('=')).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
 			}
 			return values;
 		}
 
-		public static int GetInt(string key) => Values().TryGetValue(key, out var v) ? v : 0;
+		public static int GetInt(string key) => Values().TryGetValue(key, out var v) ? int.Parse(v) : 0;
 
-		public static void SetInt(string key, int value)
+		public static float GetFloat(string key) => Values().TryGetValue(key, out var v) ? float.Parse(v, CultureInfo.InvariantCulture) : 0;
+
+		public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
+
+		public static void SetFloat(string key, float value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
+
+		static void Set(string key, string value)
 		{
 			Values()[key] = value;
 			File.WriteAllLines(loaded, values.Select(p => p.Key + "=" + p.Value));
@@ -75,7 +82,7 @@ namespace UnityEngine
 	}
 
 	public enum KeyCode { UpArrow, DownArrow, LeftArrow, RightArrow }
-	public enum TouchPhase { Began, Stationary, Ended }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 	public struct Touch { public TouchPhase phase; }
 
 	/// <summary>The host sets held keys (by name: up, down, left, right, q...), touches and acceleration.</summary>
