@@ -38,7 +38,7 @@ public class CheckIfBikeCollided : MonoBehaviour
 	public Transform BikeToBeInstantiated5;
 	private GameObject ShowAdObject;
 
-	public new void Start()
+	public void Start()
 	{
 		ShowAdObject = GameObject.Find("ShowChartboostAd");
 
@@ -73,7 +73,7 @@ public class CheckIfBikeCollided : MonoBehaviour
 		currentBike.transform.localScale = 2f*currentBike.transform.localScale;
 	}
 
-	public new void Update() {
+	public void Update() {
 		// The label lives for 50 frames after each pickup; meanwhile it drifts right one pixel and
 		// up two pixels per frame, e.g. from screen centre it ends 50 px right and 100 px higher.
 		if (TextCounter > 0) {
@@ -95,7 +95,7 @@ public class CheckIfBikeCollided : MonoBehaviour
 		}
 	}
 
-	public new void OnTriggerExit(Collider other) {
+	public void OnTriggerExit(Collider other) {
 		if (other.transform.tag == "OVERTAKE") {
 			if (!BikeContol.GetInstance().isGameOver) {
 
@@ -118,7 +118,7 @@ public class CheckIfBikeCollided : MonoBehaviour
 	}
 
 	// Gets called when the Bike hits an Object
-	public new void OnTriggerEnter(Collider other) {
+	public void OnTriggerEnter(Collider other) {
 
 		if (other.transform.tag == "VEHICLE") {
 
@@ -235,7 +235,7 @@ public class CheckIfBikeCollided : MonoBehaviour
 			TextCounter = 0;
 	}
 
-	public new void OnGUI() {
+	public void OnGUI() {
 		if (TextCounter > 0) {
 			if (fuelText == "Money")
 				GUI.Label(new Rect(TextXPos, TextYPos, 0.2f * Screen.width, 0.5f * Screen.height), "+" + moneyText, guiStyle);
@@ -247,7 +247,7 @@ public class CheckIfBikeCollided : MonoBehaviour
 	}
 
 
-	public new void playAnim() {
+	public void playAnim() {
 		Vector3 temp = transform.localPosition;
 		temp.z = 140;
 		// The crash animation slides the bike toward z 140 and away from the side it is on, and
