@@ -188,7 +188,7 @@ public class BikeContol : MonoBehaviour{
 				Score_bonusScript.style.fontSize =  Screen.width/33;
 				
 				// The distance bonus is distance/10 truncated, so a distance of 1234 gives $123.
-				disbonus = (int)(distance/10);
+				disbonus = distance/10;
 				
 				Score_DistanceBonusScript.text = "Dist  bonus" +  "  -  $ " + disbonus;
 				Score_DistanceBonusScript.style.fontSize = Screen.width/33;

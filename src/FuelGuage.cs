@@ -17,8 +17,8 @@ public class FuelGuage : MonoBehaviour {
 		GUI.DrawTexture(new Rect(Screen.width-300, Screen.height-300, 300, 300), speedOMeterDial);
 		// At maxSpeed 150 the pointer reaches maxAnglePointer; 75 km/h sits halfway, at 45 degrees
 		// with the default angles.
-		float t = Speed / (float)maxSpeed;
-		float rotateAngle = default(float);
+		float t = Speed / maxSpeed;
+		float rotateAngle;
 		if(Speed>=0)
 			rotateAngle = Mathf.Lerp(minAnglePointer, maxAnglePointer, t);
 		else

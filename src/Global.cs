@@ -81,7 +81,7 @@ public class Global : MonoBehaviour {
 		int highScore = PlayerPrefs.GetInt("HighScore");
 		// Score is bonus plus one point per 10 units of distance plus money, e.g. bonus 50,
 		// distance 3000 and money 700 give 1050.
-		int currentScore = BikeContol.GetInstance().bonus + (int)(BikeContol.GetInstance().distance)/10 + BikeContol.GetInstance().money;
+		int currentScore = BikeContol.GetInstance().bonus + BikeContol.GetInstance().distance/10 + BikeContol.GetInstance().money;
 		Debug.Log("high" + highScore + "  current" + currentScore);
 		Debug.Log("save score called scoreis " + currentScore);
 		PlayerPrefs.SetInt("CurrentScore", currentScore);

@@ -17,22 +17,19 @@ public class UpdateRoad : MonoBehaviour
 		{
 			// Road pieces are placed at 5000, 7000, 9000…, each 2000 after the previous one
 			// regardless of where they were.
-			float pos = (float) nextPosition;
-			other.transform.position = new Vector3(other.transform.position.x, other.transform.position.y, pos);
+			other.transform.position = new Vector3(other.transform.position.x, other.transform.position.y, nextPosition);
 			var divider = other.transform.FindChild("divider");
 			
 			if (divider != null)
 			if (0.4 < UnityEngine.Random.value)
 			{
-				float random = 5.603911f;
-				divider.transform.localPosition = new Vector3(divider.transform.localPosition.x, random, divider.transform.localPosition.z);
+				divider.transform.localPosition = new Vector3(divider.transform.localPosition.x, 5.603911f, divider.transform.localPosition.z);
 			}
 			else
 			{
-				int random = - 1000;
-				divider.transform.localPosition = new Vector3(divider.transform.localPosition.x, random, divider.transform.localPosition.z);
+				divider.transform.localPosition = new Vector3(divider.transform.localPosition.x, -1000, divider.transform.localPosition.z);
 			}
-			nextPosition = (int) (nextPosition + 2000);
+			nextPosition += 2000;
 		}
 		
 		if (other.transform.tag == "VEHICLE")

@@ -14,7 +14,7 @@ public class rainscript : MonoBehaviour
 		
 	public virtual void LateUpdate ()
 	{
-		Particle[] particles = (Particle[])GetComponent<ParticleEmitter>().particles;
+		Particle[] particles = GetComponent<ParticleEmitter>().particles;
 		int[] badOnes = new int[(particles.Length)];
 		int i = 0;
 		// Particles at or below burstEnergy are kept; the rest spawn explosionObject and are
