@@ -16,24 +16,20 @@ public class GameStart123 : MonoBehaviour {
 	public void Start ()
 	{
 		// Screen 1 starts in view at x 0; the others wait off to the side at x 1000.
-		int temp=0;
 		Vector3 screenPos = screen1.transform.localPosition;
-		screenPos.x = temp;
+		screenPos.x = 0;
 		screen1.transform.localPosition = screenPos;
 		
-		temp = 1000;
 		screenPos = screen2.transform.localPosition;
-		screenPos.x = temp;
+		screenPos.x = 1000;
 		screen2.transform.localPosition = screenPos;
 
-		temp = 1000;
 		screenPos = screen3.transform.localPosition;
-		screenPos.x = temp;
+		screenPos.x = 1000;
 		screen3.transform.localPosition = screenPos;
 
-		temp = 1000;
 		screenPos = screen4.transform.localPosition;
-		screenPos.x = temp;
+		screenPos.x = 1000;
 		screen4.transform.localPosition = screenPos;
 
 		if(!musicStarted)
@@ -50,14 +46,12 @@ public class GameStart123 : MonoBehaviour {
 		else if(count >= 50 && count < 80)
 		{
 			count++;
-			int temp = 1000;
 			Vector3 screenPos = screen1.transform.localPosition;
-			screenPos.x = temp;
+			screenPos.x = 1000;
 			screen1.transform.localPosition = screenPos;
 
-			temp = 0;
 			screenPos = screen2.transform.localPosition;
-			screenPos.x = temp;
+			screenPos.x = 0;
 			screen2.transform.localPosition = screenPos;
 
 		}
@@ -65,35 +59,30 @@ public class GameStart123 : MonoBehaviour {
 		{
 			count++;
 
-			int temp = 1000;
 			Vector3 screenPos = screen2.transform.localPosition;
-			screenPos.x = temp;
+			screenPos.x = 1000;
 			screen2.transform.localPosition = screenPos;
 
-			temp = 0;
 			screenPos = screen3.transform.localPosition;
-			screenPos.x = temp;
+			screenPos.x = 0;
 			screen3.transform.localPosition = screenPos;
 		}
 		else if(count >= 110 && count < 140)
 		{
 			count++;
 
-			int temp = 1000;
 			Vector3 screenPos = screen3.transform.localPosition;
-			screenPos.x = temp;
+			screenPos.x = 1000;
 			screen3.transform.localPosition = screenPos;
 
-			temp = 0;
 			screenPos = screen4.transform.localPosition;
-			screenPos.x = temp;
+			screenPos.x = 0;
 			screen4.transform.localPosition = screenPos;
 		}
 		else
 		{
-			int temp = 1000;
 			Vector3 screenPos = screen4.transform.localPosition;
-			screenPos.x = temp;
+			screenPos.x = 1000;
 			screen4.transform.localPosition = screenPos;
 			Global.GameStarted = true;
 			Destroy(GameObjectToDestroy);
