@@ -158,9 +158,8 @@ public class CheckIfBikeCollided : MonoBehaviour
 		if (other.transform.tag == "MONEY") {
 			// The coin is moved 1000 units sideways rather than destroyed, so it can be reused and
 			// cannot trigger again on the next frame.
-			float x = other.transform.localPosition.x + 1000;
 			Vector3 temp = other.transform.localPosition;
-			temp.x = x;
+			temp.x += 1000;
 			other.transform.localPosition = temp;
 			
 				BikeContol.GetInstance().money = BikeContol.GetInstance().money + 10;
@@ -172,19 +171,16 @@ public class CheckIfBikeCollided : MonoBehaviour
 		if (other.transform.tag == "BOOST") {
 			// The boost pickup is placed 3000 to 6000 units further ahead and on one of two side
 			// bands, x 5 to 18 or 31 to 44, since the int Random.Range excludes its upper bound.
-			float z = other.transform.localPosition.z + Random.Range(3000, 6000);
 			Vector3 temp = other.transform.localPosition;
-			temp.z = z;
+			temp.z += Random.Range(3000, 6000);
 			other.transform.localPosition = temp;
 			if (Random.value > .5f) {
-				int value = Random.Range(5, 19);
 				Vector3 temp2 = other.transform.localPosition;
-				temp2.x = value;
+				temp2.x = Random.Range(5, 19);
 				other.transform.localPosition = temp2;
 			} else {
-				int value = Random.Range(31, 45);
 				Vector3 temp2 = other.transform.localPosition;
-				temp2.x = value;
+				temp2.x = Random.Range(31, 45);
 				other.transform.localPosition = temp2;
 			}
 

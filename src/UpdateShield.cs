@@ -38,10 +38,9 @@ public class UpdateShield : MonoBehaviour
 		Global.isShieldOn = false;
 		adjustment = 2.5f;
 		// Places the pickup 6000 to 7999 units further along local z when the run begins.
-		float i = (transform.localPosition.z+Random.Range (6000, 8000));
-		Vector3 tmpVec3 = transform.localPosition;
-		tmpVec3.z = i;
-		transform.localPosition = tmpVec3;
+		Vector3 position = transform.localPosition;
+		position.z += Random.Range (6000, 8000);
+		transform.localPosition = position;
 			
 	}
 		
@@ -50,31 +49,27 @@ public class UpdateShield : MonoBehaviour
 		if (Global.isShieldOn == true) {
 			// Scale swings between adjustment and adjustment + 0.6: 2.5–3.1 while active, 1.2–1.8
 			// during the warning.
-			float damping = Mathf.PingPong (Time.time, 0.600f);
-			damping = damping + adjustment;
-			ShieldEffect1.transform.localScale = new Vector3 (damping, damping, damping);
-			ShieldEffect2.transform.localScale = new Vector3 (damping, damping, damping);
+			float scale = Mathf.PingPong (Time.time, 0.600f) + adjustment;
+			ShieldEffect1.transform.localScale = new Vector3 (scale, scale, scale);
+			ShieldEffect2.transform.localScale = new Vector3 (scale, scale, scale);
 		}
 	}
 		
 	public virtual void OnTriggerEnter (Collider other)
 	{
 		if (other.transform.tag == "BIKE" || other.transform.tag == "TAIL") {
-			float i = (transform.localPosition.z+Random.Range (8000, 15000));
-			Vector3 tmpVec3 = transform.localPosition;
-			tmpVec3.z = i;
-			transform.localPosition = tmpVec3;
+			Vector3 position = transform.localPosition;
+			position.z += Random.Range (8000, 15000);
+			transform.localPosition = position;
 			// Integer Range excludes its maximum, so x lands in 5–18 or 31–44.
 			if (Random.value <= 0.5f) {
-				int i2 = Random.Range (5, 19);
-				Vector3 tmpVec3_2 = transform.localPosition;
-				tmpVec3_2.x = i2;
-				transform.localPosition = tmpVec3_2;
+				Vector3 lanePosition = transform.localPosition;
+				lanePosition.x = Random.Range (5, 19);
+				transform.localPosition = lanePosition;
 			} else {
-				int i2 = Random.Range (31, 45);
-				Vector3 tmpVec3_2 = transform.localPosition;
-				tmpVec3_2.x = i2;
-				transform.localPosition = tmpVec3_2;
+				Vector3 lanePosition = transform.localPosition;
+				lanePosition.x = Random.Range (31, 45);
+				transform.localPosition = lanePosition;
 			}
 			// Only the bike activates the shield; a TAIL hit just moves the pickup, and an active
 			// shield is not restarted.
