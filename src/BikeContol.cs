@@ -368,18 +368,18 @@ public class BikeContol : MonoBehaviour{
 	/// </summary>
 	public virtual bool ControlsForAndroid(){
 		//Touch
-		foreach(Touch ua  in Input.touches){
-			if(ua.phase == TouchPhase.Began && fuelPoints>0){
+		foreach(Touch touch in Input.touches){
+			if(touch.phase == TouchPhase.Began && fuelPoints>0){
  
 				AudioPlayer.GetInstance().AccelerateSound(); 
 			return true;
 			} 
-			if (ua.phase == TouchPhase.Stationary || ua.phase == TouchPhase.Moved)
+			if (touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved)
 			{
 		 		return true;
 		 	}
  
-		 	if (ua.phase == TouchPhase.Ended)
+		 	if (touch.phase == TouchPhase.Ended)
 		 	 AudioPlayer.GetInstance().DecelerateSound(); 
 		}
 		// With no touch counted as throttle, speed drops by a tenth (integer division), and at 10

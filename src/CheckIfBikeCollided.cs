@@ -21,7 +21,7 @@ public class CheckIfBikeCollided : MonoBehaviour
 	public static
 	int moneyText = 0;
 	[System.NonSerialized]
-	public static string fuelText;
+	public static string labelType;
 
 	private object OvertakeMoneyText;
 
@@ -82,7 +82,7 @@ public class CheckIfBikeCollided : MonoBehaviour
 			TextYPos -= 2;
 		} else {
 			// Clearing the label type stops OnGUI from drawing anything once the counter runs out.
-			fuelText = string.Empty;
+			labelType = string.Empty;
 		}
 
 		if (vehicleHit)
@@ -204,23 +204,23 @@ public class CheckIfBikeCollided : MonoBehaviour
 		// shown total; any other pickup restarts it at 10.
 		if (TextCounter > 10 && Equals(text, "Money")) {
 			moneyText += 10;
-			fuelText = "Money";
+			labelType = "Money";
 		} else {
 			moneyText = 10;
-			fuelText = "Money";
+			labelType = "Money";
 		}
 
 		if (Equals(text, "FUEL")) {
-			fuelText = "ReFueled";
+			labelType = "ReFueled";
 		} else if (Equals(text, "Nitrous")) {
-			fuelText = "Nitrous";
+			labelType = "Nitrous";
 		}
 		if (Equals(text, "SHIELD")) {
-			fuelText = "SHIELD";
+			labelType = "SHIELD";
 		}
 
 		if (Equals(text, "Overtake")) {
-			fuelText = "Overtake";
+			labelType = "Overtake";
 		}
 
 		TextCounter = 50;
@@ -233,11 +233,11 @@ public class CheckIfBikeCollided : MonoBehaviour
 
 	public void OnGUI() {
 		if (TextCounter > 0) {
-			if (fuelText == "Money")
+			if (labelType == "Money")
 				GUI.Label(new Rect(TextXPos, TextYPos, 0.2f * Screen.width, 0.5f * Screen.height), "+" + moneyText, guiStyle);
-			if (fuelText == "ReFueled" || fuelText == "Nitrous" || fuelText == "SHIELD")
-				GUI.Label(new Rect(TextXPos, TextYPos, 0.2f * Screen.width, 0.5f * Screen.height), fuelText, guiStyle);
-			if (fuelText == "Overtake")
+			if (labelType == "ReFueled" || labelType == "Nitrous" || labelType == "SHIELD")
+				GUI.Label(new Rect(TextXPos, TextYPos, 0.2f * Screen.width, 0.5f * Screen.height), labelType, guiStyle);
+			if (labelType == "Overtake")
 				GUI.Label(new Rect(TextXPos, TextYPos, 0.2f * Screen.width, 0.5f * Screen.height), "Narrow Escape \n   +" + OvertakeMoneyText, guiStyle);
 		}
 	}

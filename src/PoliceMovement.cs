@@ -76,8 +76,8 @@ public class PoliceMovement : MonoBehaviour
 		// back.
 		if (Bike.transform.position.z - transform.position.z < 28)
 		{
-			Vector3 playerPosition = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z - 20);
-			this.transform.position = Vector3.Lerp(this.transform.position, playerPosition, Mathf.PingPong(0.01f, 1));
+			Vector3 fallbackPosition = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z - 20);
+			this.transform.position = Vector3.Lerp(this.transform.position, fallbackPosition, Mathf.PingPong(0.01f, 1));
 		}
 	}
 

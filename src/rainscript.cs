@@ -15,14 +15,14 @@ public class rainscript : MonoBehaviour
 	public virtual void LateUpdate ()
 	{
 		Particle[] particles = GetComponent<ParticleEmitter>().particles;
-		int[] badOnes = new int[(particles.Length)];
+		int[] keptIndices = new int[(particles.Length)];
 		int i = 0;
 		// Particles at or below burstEnergy are kept; the rest spawn explosionObject and are
 		// dropped.
 		for (int j = 0; j < (GetComponent<ParticleEmitter>().particleCount); j++) {
 			if(particles[j].energy <= burstEnergy)
 			{
-				badOnes [i++] = j;
+				keptIndices [i++] = j;
 			}
 			else
 			{
@@ -36,7 +36,7 @@ public class rainscript : MonoBehaviour
 		
 		for(int j=0;j<i;j++)
 		{
-			newParticles[j] = particles[badOnes[j]];
+			newParticles[j] = particles[keptIndices[j]];
 
 		}
 		
