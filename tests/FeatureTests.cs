@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test for each job of the game, run as a player would run it.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each feature of the game, run as a player would run it.</summary>
+public class FeatureTests : GameTest
 {
 	static string[] Models() => Host.Objects.Where(g => g.name.StartsWith("Model") && g.activeSelf).Select(g => g.name).ToArray();
 
